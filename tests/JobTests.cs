@@ -151,12 +151,13 @@ public class JobTests
         Play.Restart();
         Play.Clear();
         string[] colors = { "azure", "blue", "green", "brown", "yellow", "pink", "red" };
+        ACL last = null;
         for (int cell = 1; cell < 80; cell++)
         {
-            Play.Put(colors[(cell % 9 + 3 * (cell / 9)) % 7], cell % 9, cell / 9);
+            last = Play.Put(colors[(cell % 9 + 3 * (cell / 9)) % 7], cell % 9, cell / 9);
         }
         Assert.Null(Play.Shown("repStop"));
-        Play.Move(Play.Board().Select(name => Play.Get<ACL>("CLstBall").LstC.First(ball => ball.text == name)).First(ball => (int)ball.n == 7 && (int)ball.l == 8), 8, 8);
+        Play.Move(last, 8, 8);
         Assert.Empty(Play.Get<ACL>("CLstFreeCoord").LstC);
         Assert.EndsWith(" 148,0,211", Play.Shown("repStop"));
     }
