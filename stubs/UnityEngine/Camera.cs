@@ -68,6 +68,8 @@ namespace UnityEngine
         {
             hit = new RaycastHit();
             float nearest = float.PositiveInfinity;
+            float[] origin = { ray.origin.x, ray.origin.y, ray.origin.z };
+            float[] direction = { ray.direction.x, ray.direction.y, ray.direction.z };
             foreach (GameObject go in GameObject.All)
             {
                 BoxCollider box = go.GetComponent<BoxCollider>();
@@ -77,8 +79,6 @@ namespace UnityEngine
                 }
                 Vector3 p = go.transform.position;
                 Vector3 s = go.transform.localScale;
-                float[] origin = { ray.origin.x, ray.origin.y, ray.origin.z };
-                float[] direction = { ray.direction.x, ray.direction.y, ray.direction.z };
                 float[] centre = { p.x, p.y, p.z };
                 float[] half = { System.Math.Abs(box.size.x * s.x) / 2, System.Math.Abs(box.size.y * s.y) / 2, System.Math.Abs(box.size.z * s.z) / 2 };
                 float enter = float.NegativeInfinity;
