@@ -285,7 +285,7 @@ public class GO : MonoBehaviour
     )
     {
         // The target must already have a SpriteRenderer, or the assignment below throws. A new
-        // texture and sprite are made on every call.
+        // texture and sprite are made on every call, and the old ones are destroyed.
         SpriteRenderer renderer = spriteGO.GetComponent<SpriteRenderer>();
 
         Texture2D texture = new Texture2D(0, 0);
@@ -296,6 +296,11 @@ public class GO : MonoBehaviour
             new Rect(0, 0, texture.width, texture.height),
             new Vector2(0.5f, 0.5f)
         );
+        if (renderer.sprite != null)
+        {
+            Destroy(renderer.sprite.texture);
+            Destroy(renderer.sprite);
+        }
         renderer.sprite = sprite;
     }
 

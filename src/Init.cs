@@ -1119,7 +1119,7 @@ public class Init : MonoBehaviour
     {
         if (column == targetColumn && row == targetRow)
         {
-            return true;
+            return IsPath(column, row, LstPath);
         }
         RemoveFromPath(column, row, LstPath);
         if (IsPath(column + 1, row, LstPath))

@@ -93,6 +93,15 @@ public class JobTests
         Assert.Equal(Play.Cell(8, 8).x, Play.At(ball).x);
         Assert.Equal(ball.text, Play.Get<ACL>("CJump").text);
         ACL free = Play.Put("green", 4, 4);
+        Play.Run("wait 0.2");
+        Play.Click(Play.At(free));
+        Play.Run("wait 0.25");
+        // The bounce has lowered the ball, so a click at the top of its own cell reaches the panel.
+        Vector3 top = Play.Cell(4, 4);
+        top.y += 0.3f;
+        Play.Click(top);
+        Play.Run("wait 0.1");
+        Assert.Equal(4, Play.Board().Count);
         Play.Move(free, 0, 0);
         Assert.Equal(Play.Cell(0, 0), Play.At(free));
         Assert.Equal(7, Play.Board().Count);

@@ -49,7 +49,27 @@ namespace UnityEngine
         }
     }
 
-    public class Component
+    /// <summary>
+    /// Destroy releases what the object holds: a texture its image, a sprite its texture.
+    /// </summary>
+    public class Object
+    {
+        public static void Destroy(Object obj)
+        {
+            if (obj is Texture2D texture)
+            {
+                texture.bytes = null;
+                texture.width = 0;
+                texture.height = 0;
+            }
+            else if (obj is Sprite sprite)
+            {
+                sprite.texture = null;
+            }
+        }
+    }
+
+    public class Component : Object
     {
         public GameObject gameObject;
 
@@ -75,7 +95,7 @@ namespace UnityEngine
         public Color color = new Color(1, 1, 1, 1);
     }
 
-    public class Sprite
+    public class Sprite : Object
     {
         public const float PixelsPerUnit = 100;
         public Texture2D texture;
@@ -90,7 +110,7 @@ namespace UnityEngine
         }
     }
 
-    public class Texture2D
+    public class Texture2D : Object
     {
         public int width;
         public int height;
