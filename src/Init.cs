@@ -52,10 +52,10 @@ public class Init : MonoBehaviour
     /// the cell pitch and the board centre y. SetPanel overwrites them to fit the screen.
     /// </summary>
     private static float sPanel = 3.0f;
-    private static float xPanel = (float)-2.5;
-    private static float yPanel = (float)1.5;
-    private static float dPanel = (float)0.625;
-    private static float cyPanel = (float)-1.0;
+    private static float xPanel = -2.5f;
+    private static float yPanel = 1.5f;
+    private static float dPanel = 0.625f;
+    private static float cyPanel = -1.0f;
     /// <summary>
     /// -1 means no board cell has been clicked yet.
     /// </summary>
@@ -289,7 +289,7 @@ public class Init : MonoBehaviour
             StopJump();
             CJump.text = name;
             CJump.t = "0";
-            CJump.n = (float)0.1;
+            CJump.n = 0.1f;
             // Resting position saved so StopJump can put the ball back exactly, whatever step the
             // bounce stopped at.
             CJump.l = (ball.k as GameObject).transform.position;
@@ -316,32 +316,32 @@ public class Init : MonoBehaviour
 
         // Small layout: cell 8 is at x = -2.0 + 8 * 0.5 = 2.0, so the board spans -2..2 and is
         // centred at y = 1.2 - 4 * 0.5 = -0.8.
-        if (Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x < (float)3)
+        if (Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x < 3f)
         {
-            sPanel = (float)2.4;
-            xPanel = (float)-2.0;
-            yPanel = (float)1.2;
-            dPanel = (float)0.5;
-            cyPanel = (float)-0.8;
+            sPanel = 2.4f;
+            xPanel = -2.0f;
+            yPanel = 1.2f;
+            dPanel = 0.5f;
+            cyPanel = -0.8f;
         }
-        else if (Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x > (float)3.6)
+        else if (Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x > 3.6f)
         {
             // Large layout: x runs -3.0..3.0 and the centre is at 1.8 - 4 * 0.75 = -1.2.
-            sPanel = (float)3.6;
-            xPanel = (float)-3.0;
-            yPanel = (float)1.8;
-            dPanel = (float)0.75;
-            cyPanel = (float)-1.2;
+            sPanel = 3.6f;
+            xPanel = -3.0f;
+            yPanel = 1.8f;
+            dPanel = 0.75f;
+            cyPanel = -1.2f;
         }
         else
         {
             // Default layout: x runs -2.5..2.5 and the centre is at 1.5 - 4 * 0.625 = -1.0, equal
             // to cyPanel.
-            sPanel = (float)3.0;
-            xPanel = (float)-2.5;
-            yPanel = (float)1.5;
-            dPanel = (float)0.625;
-            cyPanel = (float)-1.0;
+            sPanel = 3.0f;
+            xPanel = -2.5f;
+            yPanel = 1.5f;
+            dPanel = 0.625f;
+            cyPanel = -1.0f;
         }
         // The panel is created once and only moved and rescaled on later resets.
         if (panelGO == null)
@@ -373,67 +373,67 @@ public class Init : MonoBehaviour
             else if ((string)CJump.t == "0")
             {
                 Vector3 temp = jump.transform.position;
-                jump.transform.position = new Vector3(temp.x, (float)temp.y - (float)0.05, temp.z);
-                CJump.n = (float)0.1;
+                jump.transform.position = new Vector3(temp.x, temp.y - 0.05f, temp.z);
+                CJump.n = 0.1f;
                 CJump.t = "1";
             }
             else if ((string)CJump.t == "1")
             {
                 Vector3 temp = jump.transform.position;
-                jump.transform.position = new Vector3(temp.x, (float)temp.y - (float)0.05, temp.z);
-                CJump.n = (float)0.1;
+                jump.transform.position = new Vector3(temp.x, temp.y - 0.05f, temp.z);
+                CJump.n = 0.1f;
                 CJump.t = "2";
             }
             else if ((string)CJump.t == "2")
             {
-                CJump.n = (float)0.1;
+                CJump.n = 0.1f;
                 CJump.t = "3";
             }
             else if ((string)CJump.t == "3")
             {
                 Vector3 temp = jump.transform.position;
-                jump.transform.position = new Vector3(temp.x, temp.y + (float)0.05, temp.z);
-                CJump.n = (float)0.1;
+                jump.transform.position = new Vector3(temp.x, temp.y + 0.05f, temp.z);
+                CJump.n = 0.1f;
                 CJump.t = "4";
             }
             else if ((string)CJump.t == "4")
             {
                 Vector3 temp = jump.transform.position;
-                jump.transform.position = new Vector3(temp.x, temp.y + (float)0.05, temp.z);
-                CJump.n = (float)0.1;
+                jump.transform.position = new Vector3(temp.x, temp.y + 0.05f, temp.z);
+                CJump.n = 0.1f;
                 CJump.t = "5";
             }
             else if ((string)CJump.t == "5")
             {
                 Vector3 temp = jump.transform.position;
-                jump.transform.position = new Vector3(temp.x, temp.y + (float)0.05, temp.z);
-                CJump.n = (float)0.1;
+                jump.transform.position = new Vector3(temp.x, temp.y + 0.05f, temp.z);
+                CJump.n = 0.1f;
                 CJump.t = "6";
             }
             else if ((string)CJump.t == "6")
             {
                 Vector3 temp = jump.transform.position;
-                jump.transform.position = new Vector3(temp.x, temp.y + (float)0.05, temp.z);
-                CJump.n = (float)0.1;
+                jump.transform.position = new Vector3(temp.x, temp.y + 0.05f, temp.z);
+                CJump.n = 0.1f;
                 CJump.t = "7";
             }
             else if ((string)CJump.t == "7")
             {
-                CJump.n = (float)0.1;
+                CJump.n = 0.1f;
                 CJump.t = "8";
             }
             else if ((string)CJump.t == "8")
             {
                 Vector3 temp = jump.transform.position;
-                jump.transform.position = new Vector3(temp.x, temp.y - (float)0.05, temp.z);
-                CJump.n = (float)0.1;
+                jump.transform.position = new Vector3(temp.x, temp.y - 0.05f, temp.z);
+                CJump.n = 0.1f;
                 CJump.t = "9";
             }
             else if ((string)CJump.t == "9")
             {
                 Vector3 temp = jump.transform.position;
-                jump.transform.position = new Vector3(temp.x, temp.y - (float)0.05, temp.z);
-                CJump.n = (float)0.1;
+                jump.transform.position = new Vector3(temp.x, temp.y - 0.05f, temp.z);
+                CJump.n = 0.1f;
                 CJump.t = "0";
             }
         }
