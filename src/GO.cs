@@ -143,7 +143,7 @@ public class GO : MonoBehaviour
         );
 
         renderer.sprite = sprite;
-        renderer.color = (Color)color;
+        renderer.color = color;
 
         if (fCollider)
         {

@@ -370,66 +370,66 @@ public class Init : MonoBehaviour
             {
                 CJump.n = d;
             }
-            else if ((string)CJump.t == "0")
+            else if (CJump.t == "0")
             {
                 Vector3 temp = jump.transform.position;
                 jump.transform.position = new Vector3(temp.x, temp.y - 0.05f, temp.z);
                 CJump.n = 0.1f;
                 CJump.t = "1";
             }
-            else if ((string)CJump.t == "1")
+            else if (CJump.t == "1")
             {
                 Vector3 temp = jump.transform.position;
                 jump.transform.position = new Vector3(temp.x, temp.y - 0.05f, temp.z);
                 CJump.n = 0.1f;
                 CJump.t = "2";
             }
-            else if ((string)CJump.t == "2")
+            else if (CJump.t == "2")
             {
                 CJump.n = 0.1f;
                 CJump.t = "3";
             }
-            else if ((string)CJump.t == "3")
+            else if (CJump.t == "3")
             {
                 Vector3 temp = jump.transform.position;
                 jump.transform.position = new Vector3(temp.x, temp.y + 0.05f, temp.z);
                 CJump.n = 0.1f;
                 CJump.t = "4";
             }
-            else if ((string)CJump.t == "4")
+            else if (CJump.t == "4")
             {
                 Vector3 temp = jump.transform.position;
                 jump.transform.position = new Vector3(temp.x, temp.y + 0.05f, temp.z);
                 CJump.n = 0.1f;
                 CJump.t = "5";
             }
-            else if ((string)CJump.t == "5")
+            else if (CJump.t == "5")
             {
                 Vector3 temp = jump.transform.position;
                 jump.transform.position = new Vector3(temp.x, temp.y + 0.05f, temp.z);
                 CJump.n = 0.1f;
                 CJump.t = "6";
             }
-            else if ((string)CJump.t == "6")
+            else if (CJump.t == "6")
             {
                 Vector3 temp = jump.transform.position;
                 jump.transform.position = new Vector3(temp.x, temp.y + 0.05f, temp.z);
                 CJump.n = 0.1f;
                 CJump.t = "7";
             }
-            else if ((string)CJump.t == "7")
+            else if (CJump.t == "7")
             {
                 CJump.n = 0.1f;
                 CJump.t = "8";
             }
-            else if ((string)CJump.t == "8")
+            else if (CJump.t == "8")
             {
                 Vector3 temp = jump.transform.position;
                 jump.transform.position = new Vector3(temp.x, temp.y - 0.05f, temp.z);
                 CJump.n = 0.1f;
                 CJump.t = "9";
             }
-            else if ((string)CJump.t == "9")
+            else if (CJump.t == "9")
             {
                 Vector3 temp = jump.transform.position;
                 jump.transform.position = new Vector3(temp.x, temp.y - 0.05f, temp.z);
@@ -688,7 +688,7 @@ public class Init : MonoBehaviour
         {
             // Only parked balls (-2) are reused. Balls in play or in the preview row keep their
             // state.
-            if ((string)temp.t == color && (int)temp.n == -2 && (int)temp.l == -2)
+            if (temp.t == color && (int)temp.n == -2 && (int)temp.l == -2)
             {
                 temp.n = -1;
                 temp.l = -1;
@@ -708,7 +708,7 @@ public class Init : MonoBehaviour
     {
         foreach (ACL temp in CHeapBall.LstC)
         {
-            if ((string)temp.text == CBall.text)
+            if (temp.text == CBall.text)
             {
                 temp.n = -2;
                 temp.l = -2;
@@ -751,7 +751,7 @@ public class Init : MonoBehaviour
     {
         foreach (ACL temp in CLstBusyCoord.LstC)
         {
-            string color = (string)temp.text;
+            string color = temp.text;
             int column = (int)temp.n;
             int row = (int)temp.l;
             List<ACL> LstNeighbour = new List<ACL>();
@@ -1060,7 +1060,7 @@ public class Init : MonoBehaviour
     {
         foreach (ACL temp in CLstBusyCoord.LstC)
         {
-            if ((string)temp.text == color && (int)temp.n == column && (int)temp.l == row)
+            if (temp.text == color && (int)temp.n == column && (int)temp.l == row)
             {
                 return true;
             }
@@ -1278,7 +1278,7 @@ public class Init : MonoBehaviour
         ACL CBall = CLstTitleBall.LstC[0];
         CBall.n = column;
         CBall.l = row;
-        string color = (string)CBall.t;
+        string color = CBall.t;
         (CBall.k as GameObject).transform.position = new Vector3(xPanel + column * dPanel, yPanel - row * dPanel, -2);
         CLstBall.C = CBall;
         CLstTitleBall.LstC.RemoveAt(0);
@@ -1356,7 +1356,7 @@ public class Init : MonoBehaviour
     {
         foreach (ACL temp in CLstBall.LstC)
         {
-            if ((string)temp.text == name)
+            if (temp.text == name)
             {
                 return temp;
             }
