@@ -175,7 +175,7 @@ public class Init : MonoBehaviour
                 (t.phase == TouchPhase.Began)
                 {
                     RaycastHit hit;
-                    if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.GetTouch(0).position), out hit))
+                    if (Physics.Raycast(Camera.main.ScreenPointToRay(t.position), out hit))
                     {
                         OnClick(hit.collider.gameObject);
                     }
@@ -1108,7 +1108,7 @@ public class Init : MonoBehaviour
     /// </summary>
     private static bool SearchTarget(int column, int row, int targetColumn, int targetRow)
     {
-        return SearchPath(column, row, targetColumn, targetRow, new List<ACL>(CLstFreeCoord.LstC.ToArray()));
+        return SearchPath(column, row, targetColumn, targetRow, new List<ACL>(CLstFreeCoord.LstC));
     }
     /// <summary>
     /// Depth-first search over the four orthogonal neighbours. A visited cell is removed so it is
