@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of ../shared/jobs.md, each from a restart.
+/// One test a job the game does, each from a restart.
 /// </summary>
 public class JobTests
 {
